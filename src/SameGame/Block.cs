@@ -78,13 +78,13 @@ namespace SameGame
             int rand = RandomHelper.Integer(4);
 
             if (rand == 0)
-                Color = Microsoft.Xna.Framework.Graphics.Color.Red;
+                Color = Microsoft.Xna.Framework.Color.Red;
             else if (rand == 1)
-                Color = Microsoft.Xna.Framework.Graphics.Color.Blue;
+                Color = Microsoft.Xna.Framework.Color.Blue;
             else if (rand == 2)
-                Color = Microsoft.Xna.Framework.Graphics.Color.Green;
+                Color = Microsoft.Xna.Framework.Color.Green;
             else
-                Color = Microsoft.Xna.Framework.Graphics.Color.Yellow;
+                Color = Microsoft.Xna.Framework.Color.Yellow;
 
             // Pick a random block multiplier
             rand = RandomHelper.Integer(100);
@@ -119,13 +119,13 @@ namespace SameGame
         /// <summary>
         /// The color of this piece.
         /// </summary>
-        public override Microsoft.Xna.Framework.Graphics.Color Color
+        public override Microsoft.Xna.Framework.Color Color
         {
             get 
             {
 
                 if (selected)
-                    return Microsoft.Xna.Framework.Graphics.Color.Gray;
+                    return Microsoft.Xna.Framework.Color.Gray;
                 else
                     return base.Color; 
             }
@@ -138,7 +138,7 @@ namespace SameGame
         /// <summary>
         /// Get the piece's color, not the color it draws as.
         /// </summary>
-        public Microsoft.Xna.Framework.Graphics.Color BlockColor
+        public Microsoft.Xna.Framework.Color BlockColor
         {
             get { return base.Color; }
         }

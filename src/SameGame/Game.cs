@@ -8,6 +8,7 @@ using Microsoft.Xna.Framework.Input;
 
 using Braravo.Xna;
 using Braravo.Xna.Graphics;
+using Braravo.Xna.Input;
 
 using Microsoft.Xna.Framework.Storage;
 
@@ -139,6 +140,7 @@ namespace SameGame
             // Set the screen size and get the display manager going
             graphicsDeviceManager.PreferredBackBufferWidth = 800;
             graphicsDeviceManager.PreferredBackBufferHeight = 600;
+            graphicsDeviceManager.ApplyChanges();
 
             // Add components
             Components.Add(new Microsoft.Xna.Framework.GamerServices.GamerServicesComponent(this));
