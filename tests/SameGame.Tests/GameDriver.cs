@@ -103,8 +103,7 @@ namespace SameGame.Tests
         /// </summary>
         public static void Hover(Game game, Point at)
         {
-            int x = at.X, y = at.Y;
-            SetInput(game, Pointer(x, y, ButtonState.Released, ButtonState.Released), Pointer(x, y, ButtonState.Released, ButtonState.Released), new KeyboardState());
+            SetInput(game, Pointer(at), Pointer(at), new KeyboardState());
             Update(game, 0.02);
         }
 
@@ -113,12 +112,11 @@ namespace SameGame.Tests
         /// </summary>
         public static void Click(Game game, Point at, bool right = false, double seconds = 0.02)
         {
-            int x = at.X, y = at.Y;
-            ButtonState left = right ? ButtonState.Released : ButtonState.Pressed;
-            ButtonState other = right ? ButtonState.Pressed : ButtonState.Released;
-            SetInput(game, Pointer(x, y, left, other), Pointer(x, y, ButtonState.Released, ButtonState.Released), new KeyboardState());
+            MouseState down = new MouseState(at.X, at.Y, 0, right ? ButtonState.Released : ButtonState.Pressed,
+                ButtonState.Released, right ? ButtonState.Pressed : ButtonState.Released, ButtonState.Released, ButtonState.Released);
+            SetInput(game, down, Pointer(at), new KeyboardState());
             Update(game, seconds);
-            SetInput(game, Pointer(x, y, ButtonState.Released, ButtonState.Released), Pointer(x, y, ButtonState.Released, ButtonState.Released), new KeyboardState());
+            SetInput(game, Pointer(at), Pointer(at), new KeyboardState());
         }
 
         /// <summary>
@@ -126,15 +124,17 @@ namespace SameGame.Tests
         /// </summary>
         public static void Press(Game game, Keys key)
         {
-            MouseState off = Pointer(0, 0, ButtonState.Released, ButtonState.Released);
-            SetInput(game, off, off, new KeyboardState(key));
+            SetInput(game, Pointer(Point.Zero), Pointer(Point.Zero), new KeyboardState(key));
             Update(game, 0.02);
-            SetInput(game, off, off, new KeyboardState());
+            SetInput(game, Pointer(Point.Zero), Pointer(Point.Zero), new KeyboardState());
         }
 
-        static MouseState Pointer(int x, int y, ButtonState left, ButtonState right)
+        /// <summary>
+        /// The pointer at a point with no button down.
+        /// </summary>
+        static MouseState Pointer(Point at)
         {
-            return new MouseState(x, y, 0, left, ButtonState.Released, right, ButtonState.Released, ButtonState.Released);
+            return new MouseState(at.X, at.Y, 0, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released);
         }
 
         static void SetInput(Game game, MouseState oldMouse, MouseState mouse, KeyboardState oldKeyboard)

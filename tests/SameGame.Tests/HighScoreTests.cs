@@ -77,13 +77,14 @@ namespace SameGame.Tests
         [Fact]
         public void TheRankIsTheFirstPlaceThatTheScoreBeats()
         {
-            Game game = Start();
-            Assert.Equal("1st", game.HighScores.GetRank(1001));
-            Assert.Equal("2nd", game.HighScores.GetRank(901));
-            Assert.Equal("3rd", game.HighScores.GetRank(850));
-            Assert.Equal("10th", game.HighScores.GetRank(101));
-            Assert.Equal("", game.HighScores.GetRank(100));
-            Assert.False(game.HighScores.IsHighScore(100));
+            Braravo.HighScores table = new Braravo.HighScores(null, "SameGame");
+
+            Assert.Equal("1st", table.GetRank(1001));
+            Assert.Equal("2nd", table.GetRank(901));
+            Assert.Equal("3rd", table.GetRank(850));
+            Assert.Equal("10th", table.GetRank(101));
+            Assert.Equal("", table.GetRank(100));
+            Assert.False(table.IsHighScore(100));
         }
     }
 }
