@@ -155,10 +155,10 @@ namespace SameGame
             screenManager.AddScreen(new MainScreen());
 
             // Get storage device asynchronously
-            IAsyncResult result = Guide.BeginShowStorageDeviceSelector(PlayerIndex.One, null, null);
+            IAsyncResult result = Guide.BeginShowStorageDeviceSelector(PlayerIndex.One, GetStorageDevice, null);
 
-            // Use the storage device straight away if the selector has already completed
-            if (result.IsCompleted)
+            // Use the storage device straight away if the selector has already completed and the callback has not
+            if (result.IsCompleted && highScores == null)
             {
                 storageDevice = Guide.EndShowStorageDeviceSelector(result);
                 highScores = new Braravo.HighScores(storageDevice, "SameGame");
@@ -195,7 +195,9 @@ namespace SameGame
         protected override void UnloadContent()
         {
             Content.Unload();
-            highScores.UnloadContent();
+
+            if (highScores != null)
+                highScores.UnloadContent();
         }
 
         /// <summary>

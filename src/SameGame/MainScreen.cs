@@ -164,7 +164,7 @@ namespace SameGame
                 this.Game.Exit();
 
             // Wait a tiny bit to stop instant click-through
-            Wait(Input.UpdateInterval.Milliseconds);
+            Wait((int)Input.UpdateInterval.TotalMilliseconds);
         }
 
         public void OnHighScoresScreenClose(object sender, ScreenEventArgs e)
@@ -175,7 +175,7 @@ namespace SameGame
             ScreenManager.AddScreen(screen);
 
             // Wait a tiny bit to stop instant click-through
-            Wait(Input.UpdateInterval.Milliseconds);
+            Wait((int)Input.UpdateInterval.TotalMilliseconds);
         }
 
         private void OnKeyboardInput(IAsyncResult result)

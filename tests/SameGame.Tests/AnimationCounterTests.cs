@@ -31,6 +31,13 @@ namespace SameGame.Tests
             Step(counter, 0.7);
             Assert.Equal(1, counter.Position);
             Assert.True(counter.Finished);
+
+            AnimationCounter wide = new AnimationCounter(TimeSpan.FromSeconds(1), 0, 10);
+            wide.Start();
+            Step(wide, 0.5);
+            Assert.Equal(5, wide.Position, 3);
+            Step(wide, 0.6);
+            Assert.True(wide.Finished);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using Braravo.Xna;
 using Microsoft.Xna.Framework;
@@ -63,6 +64,24 @@ namespace SameGame.Tests
             Click(game, BackToGame);
             Assert.Single(Screens(game));
             Update(game, 0.02);
+
+            // With a whole-second input interval, the input is read again and the board waits only once it has run out
+            game.InputManager.UpdateInterval = TimeSpan.FromSeconds(1);
+            Set(game.InputManager, "timeout", 0);
+            Set(game.InputManager, "keyboard", new KeyboardState(Keys.Escape));
+            game.InputManager.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.6)));
+            game.InputManager.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.6)));
+            Assert.True(game.InputManager.IsKeyDown(Keys.Escape));
+            game.InputManager.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.02)));
+            Assert.False(game.InputManager.IsKeyDown(Keys.Escape));
+
+            OpenMenu(game);
+            Click(game, BackToGame);
+            Update(game, 0.6);
+            Assert.Equal(ScreenState.Waiting, main.State);
+            Update(game, 0.6);
+            Update(game, 0.02);
+            Assert.Equal(ScreenState.Active, main.State);
 
             OpenMenu(game);
             Press(game, Keys.Escape);

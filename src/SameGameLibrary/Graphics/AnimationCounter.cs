@@ -279,7 +279,7 @@ namespace Braravo.Xna.Graphics
                 if (length == TimeSpan.Zero)
                     increment = max - min;
                 else
-                    increment = (float)(gameTime.ElapsedGameTime.TotalMilliseconds / length.TotalMilliseconds);
+                    increment = (max - min) * (float)(gameTime.ElapsedGameTime.TotalMilliseconds / length.TotalMilliseconds);
 
                 // Move the counter
                 position += increment * direction;

@@ -73,7 +73,7 @@ namespace Braravo.Xna.Input
         {
             base.Update(gameTime);
 
-            if (timeout > updateInterval.Milliseconds)
+            if (timeout > updateInterval.TotalMilliseconds)
             {
                 oldKeyboard = keyboard;
                 keyboard = Keyboard.GetState(PlayerIndex.One);
