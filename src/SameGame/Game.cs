@@ -195,7 +195,6 @@ namespace SameGame
         protected override void UnloadContent()
         {
             Content.Unload();
-
             if (highScores != null)
                 highScores.UnloadContent();
         }
