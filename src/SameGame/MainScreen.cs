@@ -263,7 +263,7 @@ namespace SameGame
             worth = 0;
 
             // Start scanning
-            Block start = blocks[(int)System.Math.Floor((float)(point.X / BlockWidth))][(int)System.Math.Floor((float)(point.Y / BlockHeight))];
+            Block start = blocks[point.X / BlockWidth][point.Y / BlockHeight];
 
             // Empty cells can't be selected
             if (!start.Visible)
