@@ -250,7 +250,7 @@ namespace SameGame
                 }
             }
 
-            blocksLeft = 15 * 25;
+            blocksLeft = BlockRows * BlockColumns;
             score = 0;
             singleRemoves = 3;
             selected = 0;
@@ -310,7 +310,7 @@ namespace SameGame
                             blocks[x][y].Selected = true;
                             found++;
                         }
-                        else if (x < 24 && blocks[x + 1][y].Visible && blocks[x + 1][y].Selected && blocks[x + 1][y].BlockColor == blocks[x][y].BlockColor)
+                        else if (x < BlockColumns - 1 && blocks[x + 1][y].Visible && blocks[x + 1][y].Selected && blocks[x + 1][y].BlockColor == blocks[x][y].BlockColor)
                         {
                             blocks[x][y].Selected = true;
                             found++;
@@ -320,7 +320,7 @@ namespace SameGame
                             blocks[x][y].Selected = true;
                             found++;
                         }
-                        else if (y < 14 && blocks[x][y + 1].Visible && blocks[x][y + 1].Selected && blocks[x][y + 1].BlockColor == blocks[x][y].BlockColor)
+                        else if (y < BlockRows - 1 && blocks[x][y + 1].Visible && blocks[x][y + 1].Selected && blocks[x][y + 1].BlockColor == blocks[x][y].BlockColor)
                         {
                             blocks[x][y].Selected = true;
                             found++;
@@ -447,11 +447,11 @@ namespace SameGame
                     {
                         if (x > 0 && blocks[x - 1][y].Visible && blocks[x - 1][y].BlockColor == blocks[x][y].BlockColor)
                             return false;
-                        else if (x < 24 && blocks[x + 1][y].Visible && blocks[x + 1][y].BlockColor == blocks[x][y].BlockColor)
+                        else if (x < BlockColumns - 1 && blocks[x + 1][y].Visible && blocks[x + 1][y].BlockColor == blocks[x][y].BlockColor)
                             return false;
                         else if (y > 0 && blocks[x][y - 1].Visible && blocks[x][y - 1].BlockColor == blocks[x][y].BlockColor)
                             return false;
-                        else if (y < 14 && blocks[x][y + 1].Visible && blocks[x][y + 1].BlockColor == blocks[x][y].BlockColor)
+                        else if (y < BlockRows - 1 && blocks[x][y + 1].Visible && blocks[x][y + 1].BlockColor == blocks[x][y].BlockColor)
                             return false;
                     }
                 }
